@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Shake : MonoBehaviour {
+	
+	IRageSpline rageSpline;
+	
+	public Vector2 shakeSize;
+	
+	// Use this for initialization
+	
+	void Awake () {
+		rageSpline = GetComponent(typeof(RageSpline)) as IRageSpline;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		for(int i = 0; i < rageSpline.GetPointCount(); i++)
+		{
+			Vector3 pos = rageSpline.GetPosition(i);
+			// Each axis gets an offset within half of shakeSize either way, e.g. shakeSize.x of 2
+			// gives -1 to 1.
+			Vector3 offset = 
+				new Vector3(
+					Random.Range(-0.5f * shakeSize.x, 0.5f * shakeSize.x),
+					Random.Range(-0.5f * shakeSize.y, 0.5f * shakeSize.y));
+			rageSpline.SetPoint(i,(pos + offset));
+		}
+		// Moved points only show once the mesh is rebuilt.
+		rageSpline.RefreshMesh(true,true,true);
+	}
+}
