@@ -85,6 +85,7 @@ public class InitScene : MonoBehaviour {
 			#if !WINDOW_PHONE		
 			AdmobOperate();
 			#endif
+			StartCoroutine(OperateInit());
 		}
 	}
 

@@ -1,4 +1,4 @@
 /// <summary>
 /// Explicit values keep stored numbers stable if members are reordered.
 /// </summary>
-public enum StoreType {GPlay = 0,AMZ = 1,IOS = 2,Appota = 3,Other = 4}
+public enum StoreType {Google = 0,AMZ = 1,IOS = 2,Appota = 3,Other = 4}
