@@ -307,6 +307,9 @@ public class GameTests
 		Vector3[] before = spline.points.ToArray();
 		Do("wait 1");
 		Assert.NotEqual(before, spline.points);
+		// Both are within half the shake size of the shape's own points, so not a random walk.
+		for (int i = 0; i < before.Length; i++)
+			Assert.True(Mathf.Abs(spline.points[i].x - before[i].x) <= 0.2f && Mathf.Abs(spline.points[i].y - before[i].y) <= 0.2f);
 		foreach (Drifter d in UnityEngine.Object.FindObjectsOfType(typeof(Drifter)))
 		{
 			Assert.InRange(d.rigidbody.velocity.x, -5, 5);

@@ -309,7 +309,8 @@ public class Char : MonoBehaviour
 		isJumping = true;
 		CheckAnimation(null);
 		
-		// The collider is shrunk for 0.3 seconds of the jump and then restored to 0.065.
+		// The collider is shrunk for 0.3 seconds of the jump and then restored to 0.065, unless a duck
+		// still holds it shrunk.
 		collider.radius = 0.031f;
 		
 		// Only two impulses are given before landing. A third press still plays the animation but
@@ -332,7 +333,9 @@ public class Char : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		collider.radius = 0.065f;
+		if(!isDucking){
+			collider.radius = 0.065f;
+		}
 		
 		isJumping = false;
 		isGliding = true;

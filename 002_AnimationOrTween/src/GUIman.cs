@@ -36,7 +36,8 @@ public class GUIman : MonoBehaviour {
 			Time.timeScale = 0;
 		}
 		else{
-			Time.timeScale = 1;
+			// The tutorial, while it is shown, keeps the game paused.
+			Time.timeScale = FindObjectsOfType(typeof(HowTo)).Length > 0 ? 0 : 1;
 		}
 	}
 	

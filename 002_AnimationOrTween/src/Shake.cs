@@ -4,6 +4,9 @@ public class Shake : MonoBehaviour {
 	
 	IRageSpline rageSpline;
 	
+	// The shape's own points, around which it shakes.
+	Vector3[] origin;
+	
 	public Vector2 shakeSize;
 	
 	// Use this for initialization
@@ -12,11 +15,19 @@ public class Shake : MonoBehaviour {
 		rageSpline = GetComponent(typeof(RageSpline)) as IRageSpline;
 	}
 	
+	void Start () {
+		origin = new Vector3[rageSpline.GetPointCount()];
+		for(int i = 0; i < origin.Length; i++)
+		{
+			origin[i] = rageSpline.GetPosition(i);
+		}
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		for(int i = 0; i < rageSpline.GetPointCount(); i++)
 		{
-			Vector3 pos = rageSpline.GetPosition(i);
+			Vector3 pos = origin[i];
 			// Each axis gets an offset within half of shakeSize either way, e.g. shakeSize.x of 2
 			// gives -1 to 1.
 			Vector3 offset = 
