@@ -8,13 +8,11 @@ public class AlterTo : MonoBehaviour
     static float velocitySmooth = 0.0f;
     public static float Smooth(float from,float to)
     {
-        float rt = Mathf.SmoothDamp(from, to, ref velocitySmooth, 0.3f);
-        return rt;
+        return Mathf.SmoothDamp(from, to, ref velocitySmooth, 0.3f);
     }
     static float velocitySpring = 0.0f;
     public static float Spring(float from, float to,float springiness)
     {
-        float rt;
         // The sine of springiness is added as an offset to the damping target.
         float bounce = Mathf.Sin(springiness);
         float springValue;
@@ -43,7 +41,6 @@ public class AlterTo : MonoBehaviour
             }
         }
         // Damps over about 0.3 seconds toward the spring target plus offset.
-        rt = Mathf.SmoothDamp(from, springValue + bounce, ref velocitySpring, 0.3f);
-        return rt;
+        return Mathf.SmoothDamp(from, springValue + bounce, ref velocitySpring, 0.3f);
     }
 }

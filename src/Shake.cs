@@ -27,14 +27,13 @@ public class Shake : MonoBehaviour {
 	void Update () {
 		for(int i = 0; i < rageSpline.GetPointCount(); i++)
 		{
-			Vector3 pos = origin[i];
 			// Each axis gets an offset within half of shakeSize either way, e.g. shakeSize.x of 2
 			// gives -1 to 1.
 			Vector3 offset = 
 				new Vector3(
 					Random.Range(-0.5f * shakeSize.x, 0.5f * shakeSize.x),
 					Random.Range(-0.5f * shakeSize.y, 0.5f * shakeSize.y));
-			rageSpline.SetPoint(i,(pos + offset));
+			rageSpline.SetPoint(i,origin[i] + offset);
 		}
 		// Moved points only show once the mesh is rebuilt.
 		rageSpline.RefreshMesh(true,true,true);
