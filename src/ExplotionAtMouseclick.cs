@@ -25,9 +25,9 @@ public class ExplotionAtMouseclick : MonoBehaviour {
 			Vector3 worldMousePos = Camera.main.ScreenToWorldPoint(mousePosition);
 
 			
-			foreach (Rigidbody go in rigidbodies)
+			foreach (Rigidbody body in rigidbodies)
 			{
-				go.AddExplosionForce(force, worldMousePos, radius);
+				body.AddExplosionForce(force, worldMousePos, radius);
 			}
 			
 		}	
